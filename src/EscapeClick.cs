@@ -13,6 +13,8 @@ public class EscapeClick : MonoBehaviour {
 
 		// This makes the sound button sprite and the background music match the stored volume flag
 		// each time the scene starts.
+		GameStatus.UpdateVolume (GameStatus.Volume);
+
 		if (GameStatus.IsVolumeOn) {
 
 			string onStateSprite = "SoundButtonOn";

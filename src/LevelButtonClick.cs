@@ -51,6 +51,7 @@ public class LevelButtonClick : MonoBehaviour {
 		
 		if (levelName == "Space") {
 			
+			GameVariables.CurrentLevelIndex = 5;			
 		}
 
 		// PlayerPrefs.GetInt returns 0 for a missing key, so a level without a stored value shows
