@@ -156,7 +156,7 @@ public class JobTests : Play {
 	public void DoorOpensAfterTenBallsAndPasses () {
 		Enter ();
 		Assert.Contains ("no contact with MagicDoor", Run ("trigger MagicDoor"));
-		for (int i = 1; i <= 10; i++) Run ("trigger RedBall" + i);
+		PopAllBalls ();
 		Assert.True (Find ("MagicDoor").GetComponent<ParticleRenderer> ().enabled);
 		Assert.Contains ("[sound] LevelEnd", Run ("trigger MagicDoor"));
 		Assert.Equal ("Passed", Label ("GameOverTitle"));

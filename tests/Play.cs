@@ -52,8 +52,12 @@ public abstract class Play {
 		for (int i = 0; i < 300 && GameStatus.CurrentScreen != GameScreen.GamePlay; i++) Run ("wait 0.1");
 	}
 
-	protected void PassLevel () {
+	protected void PopAllBalls () {
 		for (int i = 1; i <= 10; i++) Run ("trigger RedBall" + i);
+	}
+
+	protected void PassLevel () {
+		PopAllBalls ();
 		Run ("trigger MagicDoor");
 	}
 
