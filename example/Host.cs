@@ -216,8 +216,12 @@ public static class Host {
 		return float.Parse (word, CultureInfo.InvariantCulture);
 	}
 
+	static int FrameCount (float seconds) {
+		return (int)Math.Round (seconds / Engine.FrameTime);
+	}
+
 	static void Frames (float seconds) {
-		for (int i = (int)Math.Round (seconds / Engine.FrameTime); i > 0 && !Engine.Over; i--) {
+		for (int i = FrameCount (seconds); i > 0 && !Engine.Over; i--) {
 			Engine.Frame ();
 		}
 	}
@@ -226,7 +230,7 @@ public static class Host {
 	/// A finger rests at the position: Began on the first frame, Ended on the last, Stationary between.
 	/// </summary>
 	static void Touch (Vector2 position, float seconds) {
-		int frames = (int)Math.Round (seconds / Engine.FrameTime);
+		int frames = FrameCount (seconds);
 		for (int i = 0; i < frames && !Engine.Over; i++) {
 			TouchPhase phase = i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary;
 			Input.touches.Add (new Touch { position = position, phase = phase });
