@@ -18,14 +18,15 @@ public class ButtonScript : MonoBehaviour {
 	/// </summary>
 	void Update () {
 
-		// This resets timeScale to 1 every frame while the component is active. The spin and the
-		// progress below are scaled by Time.deltaTime, which is zero when timeScale is zero.
-		Time.timeScale = 1;
-
 		GameObject gameObject = GameObject.Find("LoadingTexture");
 		if (gameObject != null) {
 			
 			if (gameObject.activeSelf) {
+				
+				// This resets timeScale to 1 only while the loading texture shows, so a pause in
+				// play holds. The spin and the progress below are scaled by Time.deltaTime, which
+				// is zero when timeScale is zero.
+				Time.timeScale = 1;
 				
 				time += Time.deltaTime;
 				

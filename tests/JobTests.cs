@@ -169,6 +169,7 @@ public class JobTests : Play {
 		Enter ();
 		Run ("wait 5", "click PauseButton", "wait 1");
 		Assert.Equal (new[] { "PausedPanel" }, Panels ());
+		Assert.Equal (0f, Time.timeScale);
 		float x = X ();
 		Run ("axis Horizontal 1 1");
 		Assert.Equal (x, X ());
