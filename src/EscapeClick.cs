@@ -19,8 +19,6 @@ public class EscapeClick : MonoBehaviour {
 
 			string onStateSprite = "SoundButtonOn";
 			
-			Sprite currentSprite = GameObject.Find ("SoundButton").GetComponent<Image> ().sprite;
-
 			Sprite onSprite = Resources.Load<Sprite> ("MainMenuPanel/" + onStateSprite);
 			GameObject.Find ("SoundButton").GetComponent<Image> ().sprite = onSprite;
 
@@ -34,8 +32,6 @@ public class EscapeClick : MonoBehaviour {
 		} else {
 
 			string offStateSprite = "SoundButtonOff";
-
-			Sprite currentSprite = GameObject.Find ("SoundButton").GetComponent<Image> ().sprite;
 
 			Sprite offSprite = Resources.Load<Sprite> ("MainMenuPanel/" + offStateSprite);
 			GameObject.Find ("SoundButton").GetComponent<Image> ().sprite = offSprite;

@@ -97,7 +97,6 @@ public class Player : MonoBehaviour {
             ScoreValue.GetComponent<Text>().text   = GameVariables.Score.ToString();
             
             var moveHorizontal = Input.GetAxis("Horizontal");
-            var moveVertical   = Input.GetAxis("Vertical");
 
             if (moveHorizontal > 0.0f)
             {

@@ -22,7 +22,6 @@ public class RedBall : MonoBehaviour {
     {
         if (surface.gameObject.tag == "Player")
         {
-            var player = GameObject.FindWithTag("Player");
             // The bounce is pushed upward so the player jumps off the popped ball.
             GameObject.FindWithTag("Player").GetComponent<Rigidbody2D>().AddForce(new Vector2(0,1200));
             var ballDeath = GameObject.Find("BallDeath").GetComponent<AudioSource>();
