@@ -18,40 +18,40 @@ public class AutomaticEventHanlder : MonoBehaviour {
 		// again when this scene starts. An index outside 0 to 5 presses nothing.
 		if (GameVariables.CurrentLevelIndex ==0) {
 
-			GameObject gameObject = GameObject.Find ("YellowButton");
+			GameObject levelButton = GameObject.Find ("YellowButton");
 			// A submit event makes the button run its OnClick handlers as if the player had chosen
 			// it.
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 
 		if (GameVariables.CurrentLevelIndex ==1) {
 
-			GameObject gameObject = GameObject.Find ("GreenButton");
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			GameObject levelButton = GameObject.Find ("GreenButton");
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 
 		if (GameVariables.CurrentLevelIndex ==2) {
 
-			GameObject gameObject = GameObject.Find ("BrownButton");
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			GameObject levelButton = GameObject.Find ("BrownButton");
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 
 		if (GameVariables.CurrentLevelIndex ==3) {
 
-			GameObject gameObject = GameObject.Find ("BlueButton");
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			GameObject levelButton = GameObject.Find ("BlueButton");
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 
 		if (GameVariables.CurrentLevelIndex ==4) {
 
-			GameObject gameObject = GameObject.Find ("PinkButton");
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			GameObject levelButton = GameObject.Find ("PinkButton");
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 
 		if (GameVariables.CurrentLevelIndex ==5) {
 
-			GameObject gameObject = GameObject.Find ("BlackButton");
-			ExecuteEvents.Execute(gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
+			GameObject levelButton = GameObject.Find ("BlackButton");
+			ExecuteEvents.Execute(levelButton, new PointerEventData(EventSystem.current), ExecuteEvents.submitHandler);
 		}
 	}
 }

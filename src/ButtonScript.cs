@@ -18,10 +18,10 @@ public class ButtonScript : MonoBehaviour {
 	/// </summary>
 	void Update () {
 
-		GameObject gameObject = GameObject.Find("LoadingTexture");
-		if (gameObject != null) {
+		GameObject loadingTexture = GameObject.Find("LoadingTexture");
+		if (loadingTexture != null) {
 			
-			if (gameObject.activeSelf) {
+			if (loadingTexture.activeSelf) {
 				
 				// This resets timeScale to 1 only while the loading texture shows, so a pause in
 				// play holds. The spin and the progress below are scaled by Time.deltaTime, which
@@ -32,7 +32,7 @@ public class ButtonScript : MonoBehaviour {
 				
 				// The rotation step is the total elapsed time, so the spin speeds up. After 2
 				// seconds the texture turns about 2 degrees per frame.
-				gameObject.transform.Rotate (new Vector3 (0, 0, time));
+				loadingTexture.transform.Rotate (new Vector3 (0, 0, time));
 				
 				if (!loadStarted) {
 					
